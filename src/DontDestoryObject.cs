@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestoryObject : MonoBehaviour
+{
+    void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SFXList : MonoSingleton<SFXList>
+{
+    public Dictionary<string, AudioClip> dicSFXList = new Dictionary<string, AudioClip>();
+    public List<AudioClip> listSFXClip = new List<AudioClip>();
+
+    public override void Awake()
+    {
+        for (int i = 0; i < listSFXClip.Count; i++)
+        {
+            // Clips are keyed by asset name, so a duplicate name throws.
+            dicSFXList.Add(listSFXClip[i].name, listSFXClip[i]);
+        }
+    }
+
+    /// <summary>
+    /// Returns null when the key is unknown.
+    /// </summary>
+    public AudioClip GetSFX(string type)
+    {
+        if (dicSFXList.ContainsKey(type) == true)
+        {
+            return dicSFXList[type];
+        }
+
+        return null;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Uses the SceneClass defaults.
+/// </summary>
+public class SceneTitle : SceneClass
+{
+}

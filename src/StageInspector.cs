@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// LevelEditor의 Inspector부분의 기능을 가지는 클래스
+/// </summary>
+public class StageInspector : MonoBehaviour
+{
+    public enum STATE
+    {
+        EMPTY = 0,
+        CHANGED
+    }
+
+    public static Stage current;
+    public Text PackName;
+    public Text StageNumber;
+
+    public Text Width;
+    public Text Height;
+
+    public void OnCreateNewStageButton() {
+        EditCommand editCommand = new EditCommand();
+    }
+
+    public void UpdateStageInspector(Stage cache = null)
+    {
+        Stage data;
+        if (cache == null)
+        {
+             data = EditManager.Instance.GetCurrentStage();
+        }
+        else
+        {
+            data = cache;
+        }
+        PackName.text = (data.PackId).ToString();
+        Width.text = data.GridCells.GetWidth().ToString();
+        Height.text = data.GridCells.GetHeight().ToString();
+        
+        StageNumber.text = data.LevelIndex.ToString();
+    }
+}
