@@ -119,6 +119,7 @@ public class EditTool : MonoBehaviour
         if ((STATE)stateIndex == editState)
         {
             editState = STATE.NONE;
+            GridCellAction = (EditGridCell c) => { return; };
             UpdateButtons();
             return;
         }
@@ -157,6 +158,7 @@ public class EditTool : MonoBehaviour
 
             default:
                 editState = STATE.NONE;
+                GridCellAction = (EditGridCell c) => { return; };
                 break;
         }
 
@@ -165,5 +167,9 @@ public class EditTool : MonoBehaviour
 
     private void UpdateButtons()
     {
+        for (int i = 0; i < buttonImage.Count; i++)
+        {
+            buttonImage[i].color = i == (int)editState ? activedColor : defaultColor;
+        }
     }
 }

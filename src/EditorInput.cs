@@ -174,7 +174,7 @@ public class EditorInput : MonoBehaviour
         if (EditManager.Instance.IsCached())
             EditManager.Instance.CurrentCacheStage = null;
         EditManager.Instance.GetCurrentPack().Remove(EditManager.Instance.GetCurrentStage());
-        EditManager.Instance.UpdateEditorView();
+        EditManager.Instance.SetCurrentEditStage(EditManager.Instance.CurrentLevel);
     }
 
     public void OnDotMoveX(int adder) {

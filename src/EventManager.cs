@@ -51,9 +51,8 @@ public class EventManager : MonoSingleton<EventManager>
 
         foreach (var list in _event)
         {
-            // A delegate whose target object was destroyed compares equal to null here and is
-            // skipped.
-            if (list.Equals(null))
+            // A listener whose target object was destroyed (Unity's null) is skipped.
+            if (list.Target is Object target && target == null)
             {
                 continue;
             }
@@ -65,7 +64,7 @@ public class EventManager : MonoSingleton<EventManager>
 
         foreach (var list in addList)
         {
-            if (list.Equals(null))
+            if (list.Target is Object target && target == null)
             {
                 continue;
             }
@@ -105,7 +104,7 @@ public class EventManager : MonoSingleton<EventManager>
 
 
     /// <summary>
-    /// Rebuilds the dictionary, dropping null listeners and any event type left with no listeners.
+    /// Rebuilds the dictionary, dropping listeners of destroyed objects and any event type left with no listeners.
     /// </summary>
     private void RemoveRedundancies()
     {
@@ -116,7 +115,7 @@ public class EventManager : MonoSingleton<EventManager>
         {
             for (int i = Item.Value.Count - 1; i >= 0; i--)
             {
-                if (Item.Value[i].Equals(null))
+                if (Item.Value[i].Target is Object target && target == null)
                 {
                     Item.Value.RemoveAt(i);
                 }

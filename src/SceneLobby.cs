@@ -36,6 +36,11 @@ public class SceneLobby : SceneClass
     }
 
     private SceneLobby.STATE state;
+
+    public override void OnPressEscapeButton()
+    {
+        MonoSingleton<EventManager>.Instance.DispatchEvent(EVENT_TYPE.LOBBY_BACK, this);
+    }
     
     protected override void Start()
     {

@@ -21,6 +21,18 @@ public class StageInspector : MonoBehaviour
 
     public void OnCreateNewStageButton() {
         EditCommand editCommand = new EditCommand();
+        Stage created = null;
+        editCommand.Do = () =>
+        {
+            EditManager.Instance.CreateNewPage();
+            created = EditManager.Instance.GetCurrentStage();
+        };
+        editCommand.Undo = () =>
+        {
+            EditManager.Instance.GetCurrentPack().Remove(created);
+            EditManager.Instance.SetCurrentEditStage(EditManager.Instance.CurrentLevel);
+        };
+        EditManager.Instance.ExcuteCommand(editCommand);
     }
 
     public void UpdateStageInspector(Stage cache = null)

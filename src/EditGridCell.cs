@@ -1,0 +1,9 @@
+using UnityEngine.EventSystems;
+
+public class EditGridCell : GridCell, IPointerClickHandler
+{
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        EditTool.GridCellAction(this);
+    }
+}

@@ -1,0 +1,4 @@
+public class GlobalSetting
+{
+    public static int FPS = 60;
+}
