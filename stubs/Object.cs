@@ -56,6 +56,7 @@ namespace UnityEngine
             try
             {
                 copy = Copy(source, map);
+                copy.name = source.name + "(Clone)";
                 foreach (var pair in map)
                     if (pair.Key is MonoBehaviour) CopyFields((Component)pair.Key, (Component)pair.Value, map);
                 copy.active = true;
@@ -69,7 +70,7 @@ namespace UnityEngine
         private static GameObject Copy(GameObject source, Dictionary<Object, Object> map)
         {
             var rect = source.transform as RectTransform;
-            var copy = new GameObject(source.name + "(Clone)", rect ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = source.tag };
+            var copy = new GameObject(source.name, rect ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { tag = source.tag };
             copy.active = source.active;
             map[source] = copy;
             map[source.transform] = copy.transform;
