@@ -56,7 +56,7 @@ public class Commands
     }
 
     /// <summary>Live objects in hierarchy order, hidden ones left out.</summary>
-    private static IEnumerable<GameObject> Objects()
+    public static IEnumerable<GameObject> Objects()
     {
         return Engine.Roots.ToArray().Where(root => root.gameObject.hideFlags == HideFlags.None).SelectMany(Tree).Select(t => t.gameObject);
     }
