@@ -89,7 +89,7 @@ public class Commands
         foreach (var (type, instance) in targets)
         {
             var flags = BindingFlags.Public | BindingFlags.Static | (instance != null ? BindingFlags.Instance : 0);
-            foreach (var method in type.GetMethods(flags).Where(m => m.Name == member))
+            foreach (var method in type.GetMethods(flags).Where(m => m.Name == member && !m.IsGenericMethodDefinition))
             {
                 var values = Convert(method.GetParameters(), args);
                 if (values == null)

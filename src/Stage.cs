@@ -53,18 +53,19 @@ public class Stage
     public int GetDotIndex()
     {
         var used = new HashSet<int>();
-        int count = 0;
+        bool full = true;
         foreach (var row in DotPositions.map)
         {
             foreach (var tile in row.list)
             {
-                count++;
                 if (tile.value != 0)
                     used.Add(tile.value);
+                else
+                    full = false;
             }
         }
 
-        if (used.Count >= count)
+        if (full)
             return -1;
 
         int index = 1;
