@@ -140,12 +140,14 @@ public class EditManager : MonoSingleton<EditManager>
 
         CurrentLevel = current.stageList.IndexOf(newStage);
         Debug.Log(CurrentLevel);
-        UpdateEditorView(newStage);
+        UpdateEditorView(newStage.GetCopy());
     }
 
     public int SortStage(Stage a, Stage b) {
-        if (a.LevelIndex >= b.LevelIndex)
+        if (a.LevelIndex > b.LevelIndex)
             return 1;
+        if (a.LevelIndex == b.LevelIndex)
+            return 0;
 
         return -1;
     }
@@ -153,6 +155,7 @@ public class EditManager : MonoSingleton<EditManager>
     public void SetPack(int packIndex) {
         CurrentCacheStage = null;
         category = packIndex;
+        CurrentLevel = level;
         UpdateEditorView();
     }
 
@@ -191,6 +194,8 @@ public class EditManager : MonoSingleton<EditManager>
             LoadJsonData(file.ToString());
             Debug.Log(file.ToString());
         }
+        if (packDataList.Count == 0)
+            packDataList.Add(LoadStageData(null));
     }
 
     public StageData LoadStageData(string jsonText, string packId = "NewPackData") {

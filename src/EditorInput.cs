@@ -137,8 +137,9 @@ public class EditorInput : MonoBehaviour
         Stage cache = GetCached();
         var index = cache.GetDotIndex();
 
-        if (index == -1) {
+        if (index == -1 && !remove) {
             Debug.LogError("Dot created Eror : MAX");
+            return;
         }
         cache.DotPositions.map[pos.row].list[pos.col].value = remove ? 0 : index;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PlayerDataManager : MonoSingleton<PlayerDataManager>
 {
@@ -148,12 +149,11 @@ public class PlayerDataManager : MonoSingleton<PlayerDataManager>
         else
         {
             IsFirstAppInstall = false;
-            // The stored time is written and parsed with the current culture, so a change of
-            // device locale can make parsing fail.
-            lastLoginDateTime = Convert.ToDateTime(lastLoginDate);
+            // Written and parsed with the invariant culture, so a change of device locale reads it back.
+            lastLoginDateTime = Convert.ToDateTime(lastLoginDate, CultureInfo.InvariantCulture);
         }
 
-        PlayerPrefs.SetString("LastLoginDateTime", DateTime.Now.ToString());
+        PlayerPrefs.SetString("LastLoginDateTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         // Saved right away so the first-launch check survives a crash.
         PlayerPrefs.Save();
     }

@@ -36,6 +36,16 @@ public class SceneControlManager : MonoSingleton<SceneControlManager>
         this.currentScene.OnSceneHide();
         
         SceneManager.LoadScene(sceneType.ToString());
+        this.StartCoroutine(ShowLoadedScene());
+    }
+
+    /// <summary>
+    /// The scene loads in the next frame; its Awake has set currentScene when this resumes.
+    /// </summary>
+    private IEnumerator ShowLoadedScene()
+    {
+        yield return null;
+        currentScene.OnSceneShow();
     }
 
     public void LoadSceneAsync(SceneType sceneType, LoadingType loadType, float waitTime = 1f)

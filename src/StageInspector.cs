@@ -25,7 +25,7 @@ public class StageInspector : MonoBehaviour
         editCommand.Do = () =>
         {
             EditManager.Instance.CreateNewPage();
-            created = EditManager.Instance.GetCurrentStage();
+            created = EditManager.Instance.GetCurrentPack().stageList[EditManager.Instance.CurrentLevel];
         };
         editCommand.Undo = () =>
         {

@@ -16,7 +16,7 @@ public class Utility
         {
             //iPhone
             string path = Application.persistentDataPath.Substring
-                (0, Application.dataPath.Length - 5);
+                (0, Application.persistentDataPath.Length - 5);
             path = path.Substring(0, path.LastIndexOf('/'));
             return Path.Combine(Path.Combine(path, "Documents"), filename);
         }
@@ -97,7 +97,7 @@ public class Utility
 
     public static int ConvertToTimestamp(DateTime value)
     {
-        TimeSpan elapsedTime = value - Epoch;
+        TimeSpan elapsedTime = value.ToUniversalTime() - Epoch;
         return (int)elapsedTime.TotalSeconds;
     }
 

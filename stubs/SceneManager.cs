@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.SceneManagement): a load destroys every root object not
-// kept by DontDestroyOnLoad at the end of the frame, then builds the scene that the start registered
-// under that name (Engine.AddScene, in place of scene files).
+// kept by DontDestroyOnLoad at the start of the next frame (an async one at the end of its frame), then
+// builds the scene that the start registered under that name (Engine.AddScene, in place of scene files).
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager

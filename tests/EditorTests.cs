@@ -27,6 +27,11 @@ public class EditorTests : SceneTest
         Assert.Equal(9, Count("EditGridCell"));
         Assert.Equal("1", TextOf("Dot", 0));
         Assert.Equal("2", TextOf("Dot", 8));
+
+        File.Delete("packdata/Basic.json");
+        Load("Editor");
+        Assert.Equal("NewPackData", TextOf("PackName"));
+        Assert.Equal(10, Options("LevelDropdown").Count);
     }
 
     [Fact]
@@ -39,6 +44,9 @@ public class EditorTests : SceneTest
         Assert.Equal("NewPack1", TextOf("PackName"));
         Assert.Equal(10, Options("LevelDropdown").Count);
         Assert.Equal(25, Count("EditGridCell"));
+
+        Run("EditManager.FlipLevelPage 9", "PackDropdown.value " + Options("PackDropdown").IndexOf("Basic"), "EditPagination.OnValueChanged PackDropdown");
+        Assert.Equal("3", TextOf("StageNumber"));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using DG.Tweening;
@@ -10,6 +11,16 @@ using Xunit;
 /// <summary>The game's jobs, through the FirstLoad scene as the start builds it.</summary>
 public class GameTests : SceneTest
 {
+    public class ShownScene : SceneClass
+    {
+        public int shown;
+
+        public override void OnSceneShow()
+        {
+            shown++;
+        }
+    }
+
     public class Listener : MonoBehaviour
     {
         public int calls;
@@ -108,6 +119,10 @@ public class GameTests : SceneTest
 
         Run("SceneControlManager.LoadScene Game");
         Assert.IsType<SceneGame>(SceneControlManager.Instance.currentScene);
+
+        Engine.AddScene("Title", () => new GameObject("Shown", typeof(ShownScene)));
+        Run("SceneControlManager.LoadScene Title", "wait 0.1");
+        Assert.Equal(1, Find("Shown").GetComponent<ShownScene>().shown);
     }
 
     [Fact]
@@ -255,6 +270,14 @@ public class GameTests : SceneTest
         PlayerPrefs.Save();
         Load("FirstLoad");
         Assert.True(PlayerDataManager.Instance.IsOnSoundBGM);
+
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
+        Load("FirstLoad");
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        Load("FirstLoad");
+        CultureInfo.CurrentCulture = culture;
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

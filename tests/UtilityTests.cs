@@ -25,6 +25,11 @@ public class UtilityTests : SceneTest
     public void Time_paths_and_layout()
     {
         Assert.Equal(86400, Utility.ConvertToTimestamp(new DateTime(1970, 1, 2, 0, 0, 0, DateTimeKind.Utc)));
+        Environment.SetEnvironmentVariable("TZ", "Asia/Seoul");
+        TimeZoneInfo.ClearCachedData();
+        Assert.Equal(86400, Utility.ConvertToTimestamp(new DateTime(1970, 1, 2, 9, 0, 0, DateTimeKind.Local)));
+        Environment.SetEnvironmentVariable("TZ", null);
+        TimeZoneInfo.ClearCachedData();
         Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "packdata/"), Utility.pathForDocumentsFile("packdata/"));
 
         var objects = Enumerable.Range(0, 3).Select(i => new GameObject("Item").transform).ToList();
