@@ -112,7 +112,7 @@ public class Utility
     {
         for (int i = 0; i < gameObjectList.Count; i++)
         {
-            float centering = (float)i - ((float)(gameObjectList.Count - 1) / 2.0f);
+            float centering = i - (gameObjectList.Count - 1) / 2.0f;
             gameObjectList[i].transform.localPosition = interval * centering + origin;
         }
     }
@@ -127,7 +127,7 @@ public class Utility
     {
         for (int i = 0; i < gameObjectList.Count; i++)
         {
-            float centering = (float)i - ((float)(gameObjectList.Count - 1) / 2.0f);
+            float centering = i - (gameObjectList.Count - 1) / 2.0f;
             gameObjectList[i].localPosition = interval * centering + origin;
         }
     }
@@ -171,7 +171,7 @@ public class Utility
     public static IEnumerable<TValue> RandomValues<TKey, TValue>(IDictionary<TKey, TValue> dict)
     {
         System.Random rand = new System.Random();
-        List<TValue> values = Enumerable.ToList(dict.Values);
+        List<TValue> values = dict.Values.ToList();
         int size = dict.Count;
         while (true)
         {
@@ -182,8 +182,7 @@ public class Utility
 
     public static string ListToString(List<int> list)
     {
-        string[] stringArray = new string[0];
-        stringArray = Enumerable.ToArray<string>(Enumerable.Select<int, string>(list, (int i) => i.ToString()));
+        string[] stringArray = list.Select(i => i.ToString()).ToArray();
         return string.Join(",", stringArray);
     }
 
@@ -193,7 +192,7 @@ public class Utility
         string value = Decrypt(PlayerPrefs.GetString(key, sample), decryptKey);
         if (value != "")
         {
-            return Enumerable.ToList(Enumerable.Select(value.Split(','), int.Parse));
+            return value.Split(',').Select(int.Parse).ToList();
         }
 
         if (defaultVal != null)
