@@ -136,7 +136,7 @@ public class EditManager : MonoSingleton<EditManager>
         StageData current = GetCurrentPack();
         Stage newStage = new Stage(current.PackId, current.stageList.Count + 1);
         current.stageList.Add(newStage);
-        current.stageList.Sort((Stage a, Stage b) => SortStage(a,b));
+        current.stageList.Sort(SortStage);
 
         CurrentLevel = current.stageList.IndexOf(newStage);
         Debug.Log(CurrentLevel);

@@ -49,28 +49,28 @@ public class EventManager : MonoSingleton<EventManager>
         // change the list being looped over.
         List<onEvent> addList = new List<onEvent>();
 
-        foreach (var list in _event)
+        foreach (var listener in _event)
         {
             // A listener whose target object was destroyed (Unity's null) is skipped.
-            if (list.Target is Object target && target == null)
+            if (listener.Target is Object target && target == null)
             {
                 continue;
             }
             else
             {
-                addList.Add(list);
+                addList.Add(listener);
             }
         }
 
-        foreach (var list in addList)
+        foreach (var listener in addList)
         {
-            if (list.Target is Object target && target == null)
+            if (listener.Target is Object target && target == null)
             {
                 continue;
             }
             else
             {
-                list.Invoke(eventType, sender, param);
+                listener.Invoke(eventType, sender, param);
             }
         }
     }

@@ -20,14 +20,12 @@ public class SceneLobby : SceneClass
     /// </summary>
     public static void OnPressGameStartButton()
     {
-        var e = MonoSingleton<EventManager>.Instance;
-        e.DispatchEvent(EVENT_TYPE.LOBBY_PACK, null);
+        MonoSingleton<EventManager>.Instance.DispatchEvent(EVENT_TYPE.LOBBY_PACK, null);
     }
 
     public static void OnPressUIPackItem()
     {
-        var e = MonoSingleton<EventManager>.Instance;
-        e.DispatchEvent(EVENT_TYPE.LOBBY_STAGE, null);
+        MonoSingleton<EventManager>.Instance.DispatchEvent(EVENT_TYPE.LOBBY_STAGE, null);
     }
 
     public static void OnPressUIStageItem()
@@ -35,7 +33,7 @@ public class SceneLobby : SceneClass
         MonoSingleton<SceneControlManager>.Instance.LoadSceneAsync(SceneType.Game, LoadingType.Dissolve);
     }
 
-    private SceneLobby.STATE state;
+    private STATE state;
 
     public override void OnPressEscapeButton()
     {
