@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The level editor's jobs, through the Editor scene as the start builds it.</summary>
+/// <summary>What the level editor does, through the Editor scene as the start builds it.</summary>
 public class EditorTests : SceneTest
 {
     public EditorTests()

@@ -8,7 +8,7 @@ using DG.Tweening;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The game's jobs, through the FirstLoad scene as the start builds it.</summary>
+/// <summary>What the game does, through the FirstLoad scene as the start builds it.</summary>
 public class GameTests : SceneTest
 {
     public class ShownScene : SceneClass

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>The rules that the editor's jobs rest on.</summary>
+/// <summary>The rules that the editor rests on.</summary>
 public class RuleTests
 {
     [Fact]
